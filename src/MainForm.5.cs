@@ -26,6 +26,23 @@ namespace WIFI_M01_Tool
             Err_CMD
         }
 
+        /// <summary>
+        /// Mode values the module uses for the TCP modes (combo indexes 5 and 6).
+        /// </summary>
+        enum E_MODBUS_MODE_VALUE
+        {
+            E_MODE_TCP_CLI = 8,
+            E_MODE_TCP_SER = 9
+        }
+
+        /// <summary>
+        /// Work modes in the order of comboBox_MODE's items.
+        /// </summary>
+        enum devMode
+        {
+            TRANS, MQTT, DTU, WG_IN, WG_OUT, TCP_SER, TCP_CLI
+        }
+
         /*STA模式 IP配置信息*/
         private struct _staIpParaRegs
         {
@@ -33,36 +50,6 @@ namespace WIFI_M01_Tool
             public string local_nm;
             public string local_gw;
             public int dhcpFlag;    //0=STATIC,1=DHCP
-        };
-
-        /*通讯配置参数*/
-        private struct _comParaRegs
-        {
-            public int modeNum;
-            public int buadNum;
-            public int dataNum;
-            public int checkNum;   //校验方式
-            public int stopNum;    //停止位
-            public string rIP;
-            public int rPort;
-            public int sTime;
-
-        };
-
-        /*设备参数信息*/
-        private struct _deviceParaRegs
-        {
-            public string myIP;
-            public string mySubnet;
-            public string myGate;
-            public string myMac;
-            public string myID;
-            public string version;
-            public int port;
-            public int wifiMode;
-            public int apFlag;
-            public string wifiName;
-            public string wifiPass;
         };
 
         /*更新相关参数*/
@@ -97,15 +84,6 @@ namespace WIFI_M01_Tool
             public string publish_key5;
         };
 
-        /*其他设备参数*/
-        struct _mqttDeviceParaRegs
-        {
-            public int wait_rsp_time;
-            public int poll_delay_time;
-            public int heart_intv;
-            public int upload_intv;
-        };
-
         /*NB-MODBUS相关参数*/
         struct _mqttModbusParaRegs
         {
@@ -116,12 +94,5 @@ namespace WIFI_M01_Tool
             public string topic;
         };
 
-        // B--------------------------------------1.数据包重组方式定义区----------------------------------------------------
-        private struct _BIOT_MsgRegs
-        {
-            public string heartMsg;
-            public string headChar;
-            public string tailChar;
-        };
     }
 }

@@ -28,10 +28,6 @@ namespace WIFI_M01_Tool
         }
         private _comParaRegs sComParaRegs = new _comParaRegs();
 
-        private struct _staIpParaRegs
-        {
-            public int dhcpFlag;
-        }
         private _staIpParaRegs sStaIpParaRegs = new _staIpParaRegs();
 
         private struct _deviceParaRegs
@@ -51,24 +47,6 @@ namespace WIFI_M01_Tool
         }
         private _deviceParaRegs sDeviceParaRegs = new _deviceParaRegs();
 
-        private struct _mqttCloudParaRegs
-        {
-            public string host_url;
-            public string host_port;
-            public string client_id;
-            public string username;
-            public string passwd;
-            public string subscribe_key1;
-            public string subscribe_key2;
-            public string subscribe_key3;
-            public string subscribe_key4;
-            public string subscribe_key5;
-            public string publish_key1;
-            public string publish_key2;
-            public string publish_key3;
-            public string publish_key4;
-            public string publish_key5;
-        }
         private struct _mqttDeviceParaRegs
         {
             public int wait_rsp_time;
@@ -102,13 +80,6 @@ namespace WIFI_M01_Tool
         }
         private _BIOT_MsgRegs sBIOT_MsgRegs = new _BIOT_MsgRegs();
         #region 更新参数
-        private struct _updateParaRegs
-        {
-            public bool updatingFlag;           //更新固件中标志
-            public bool waitOtaDvcAckFlag;      //等待OTA下载文件，设备回复标志
-            public int waitOtaDvcAckCurTime;    //等待设备回复当前时间
-            public int waitOtaDvcAckMaxTime;    //等待设备回复最大等待时间
-        }
         /// <summary>
         /// The OTA wait starts idle. The limit is counted in the same units as
         /// waitOtaDvcAckCurTime.
@@ -776,5 +747,8 @@ namespace WIFI_M01_Tool
         private System.Windows.Forms.TextBox textBox_staOuttime;
         private System.Windows.Forms.Label label12;
         private System.Windows.Forms.Label label13;
+        private System.Windows.Forms.Button button_BIOT_HandMsg;
+        private System.Windows.Forms.Button button_BIOT_HeadMsg;
+        private System.Windows.Forms.Button button_BIOT_TailMsg;
     }
 }
