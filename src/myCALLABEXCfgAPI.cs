@@ -37,10 +37,9 @@ namespace WIFI_M01_Tool
             {
                 for (int i = 0; i < 4; i++)
                 {
-                    // Convert.ToInt16 throws on an empty or non-numeric part, so "1..2.3" raises
-                    // an exception instead of returning false.
-                    Int16 tmpData = Convert.ToInt16(sArray[i]);
-                    if (tmpData > 255) return false;
+                    // An empty or non-numeric part, as in "1..2.3", is not a valid address.
+                    Int16 tmpData;
+                    if (!Int16.TryParse(sArray[i], out tmpData) || tmpData > 255) return false;
                 }
                 return true;
             }

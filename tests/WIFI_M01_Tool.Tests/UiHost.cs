@@ -154,11 +154,21 @@ namespace WIFI_M01_Tool.Tests
                 .Invoke(Form, new object[] { Form, EventArgs.Empty }));
         }
 
+        /// <summary>Connects to the module as a user does, and waits for the link.</summary>
+        public void Connect()
+        {
+            Click("button_startServerA");
+            UiHost.WaitMessage("连接并读取通用参数成功");
+            Assert.Equal("断开连接", Text("button_startServerA"));
+        }
+
         public void Dispose()
         {
             UiHost.Run(() =>
             {
                 Get<System.Timers.Timer>("vTimerOne").Enabled = false;
+                if (Get<UDPWorkThread>("sUDPWorkThread") != null) Get<UDPWorkThread>("sUDPWorkThread").closeUDP_BroadcastThread();
+                if (Get<TCPWorkThread>("sTCPWorkThread") != null) Get<TCPWorkThread>("sTCPWorkThread").stopTCPClient();
                 Form.Close();
             });
         }
