@@ -359,8 +359,9 @@ namespace WIFI_M01_Tool
                     sUDP_WorkStep = 3;
                 }
                 textBox_result.Text = " 参数读取中...";
-                // Clear any earlier timeout so it does not end the new request at once.
+                // Clear any earlier timeout and wait count so neither ends the new request early.
                 timeoutFlag = false;
+                sUDPConnectWaitTime = 0;
                
             }
         }
@@ -373,6 +374,7 @@ namespace WIFI_M01_Tool
             }
             else
             {   timeoutFlag = false;
+                sUDPConnectWaitTime = 0;
                 textBox_result.Text = "";
                 if ((bool)radioButton_cloudParm.Checked == true)
                 {

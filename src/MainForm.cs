@@ -520,12 +520,6 @@ namespace WIFI_M01_Tool
             DataGridViewRow row = dataGridView_modbusParm.Rows[mbParmCurRowNum - 1];
             DataGridViewComboBoxCell cbc1 = new DataGridViewComboBoxCell();
 
-            // The function tag, slave address and register address are written before the combo
-            // cells exist. Those two cells are replaced below, so their values are set afterwards.
-            row.Cells[2].Value = _sMqttModbusParaRegs[mbParmCurRowNum - 1].function_tag;
-            row.Cells[3].Value = _sMqttModbusParaRegs[mbParmCurRowNum - 1].slave_addr;
-            row.Cells[5].Value = _sMqttModbusParaRegs[mbParmCurRowNum - 1].register_addr;
-
             // The empty first item lets a row carry no topic. The order of the rest must stay the
             // same as topicList, or the values set below would not be found among the items.
             cbc1.Items.AddRange(new object[] { "" });
@@ -552,6 +546,13 @@ namespace WIFI_M01_Tool
             cbc1.Items.AddRange(new object[] { "5.写DO线圈" });
             cbc1.Items.AddRange(new object[] { "6.写保持寄存器" });
             row.Cells[4] = cbc1;
+
+            // The function tag, slave address and register address are written after the two
+            // combo cells are replaced: Mono's cell setter inserts rather than replaces, which
+            // would shift values written earlier one column to the right.
+            row.Cells[2].Value = _sMqttModbusParaRegs[mbParmCurRowNum - 1].function_tag;
+            row.Cells[3].Value = _sMqttModbusParaRegs[mbParmCurRowNum - 1].slave_addr;
+            row.Cells[5].Value = _sMqttModbusParaRegs[mbParmCurRowNum - 1].register_addr;
 
             // topicJsonKey and topicList are parallel arrays in the same order. The position of
             // the matching key therefore gives the display name, e.g. "subscribe_key2" at index 6
