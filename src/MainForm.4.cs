@@ -131,8 +131,9 @@ namespace WIFI_M01_Tool
             }
             catch (Exception ex)
             {
-                // On an exception (for example, the file cannot be read) updatingFlag is not
-                // cleared, so further update clicks are ignored until it is reset elsewhere.
+                // On an exception (for example, the file cannot be read) updatingFlag is cleared,
+                // so the next update click starts a new try.
+                updateParaRegs.updatingFlag = false;
                 this.Invoke(new MethodInvoker(() =>
                 {
                     MessageBox.Show("错误: " + ex.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);

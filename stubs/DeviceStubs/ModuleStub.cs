@@ -22,6 +22,8 @@ namespace DeviceStubs
         List<JObject> modbusPending = new List<JObject>();
         /// <summary>Every datagram received, as text, in order.</summary>
         public readonly List<string> Received = new List<string>();
+        /// <summary>The size of each firmware chunk appended to the image, in order.</summary>
+        public readonly List<int> Chunks = new List<int>();
 
         public ModuleStub(string imagePath, int port = 8899)
         {
@@ -158,6 +160,7 @@ namespace DeviceStubs
                         return new string[0];
                     default:
                         using (var f = new FileStream(imagePath, FileMode.Append)) f.Write(data, 0, data.Length);
+                        Chunks.Add(data.Length);
                         return new[] { "OTA_ACK" };
                 }
                 return new[] { cmd + "_DONE" };

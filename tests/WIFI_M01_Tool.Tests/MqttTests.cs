@@ -239,7 +239,7 @@ namespace WIFI_M01_Tool.Tests
         }
 
         /// <summary>Types the file name into Mono's file dialog and presses its Open/Save button.</summary>
-        static void Accept(FileDialog dialog, string file)
+        internal static void Accept(FileDialog dialog, string file)
         {
             var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
             ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog)).Text = file;
