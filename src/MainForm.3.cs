@@ -26,7 +26,7 @@ namespace WIFI_M01_Tool
                             displayForm('T', "TCP:  " + MyUtil.byteArray_HexStr(sCALLABEX_IOT_Pro.msgDataBuffer,sCALLABEX_IOT_Pro.msgDataBuffer.Length) + "\r\n");
                             // Cloud payloads are written to the serial port only while it is open;
                             // otherwise they are shown but not forwarded.
-                            if (mMyComLibAPI.myComLipAPI_ChkComState() == true)
+                            if (mMyComLibAPI != null && mMyComLibAPI.myComLipAPI_ChkComState() == true)
                             {   mMyComLibAPI.myComLibAPI_ComSendByte(sCALLABEX_IOT_Pro.msgDataBuffer, sCALLABEX_IOT_Pro.msgDataBuffer.Length);
                             }
                             break;

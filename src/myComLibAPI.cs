@@ -49,8 +49,8 @@ namespace WIFI_M01_Tool
             mUserCom.DataReceived += new SerialDataReceivedEventHandler(ComPort_DataReceived);
             //设置串口的相关属性
             mUserCom.ReadTimeout = 1000;
-            // DataReceived fires as soon as any single byte is pending.
-            mUserCom.ReceivedBytesThreshold = 1;
+            // DataReceived fires as soon as any single byte is pending: that is the default
+            // threshold (1), left as it is because Mono throws on setting it.
             
             mUserCom.Close();
         }

@@ -167,10 +167,19 @@ namespace WIFI_M01_Tool.Tests
             UiHost.Run(() =>
             {
                 Get<System.Timers.Timer>("vTimerOne").Enabled = false;
-                if (Get<UDPWorkThread>("sUDPWorkThread") != null) Get<UDPWorkThread>("sUDPWorkThread").closeUDP_BroadcastThread();
+                var udp = Get<UDPWorkThread>("sUDPWorkThread");
+                if (udp != null)
+                {
+                    udp.closeUDP_BroadcastThread();
+                    // Its tick counters are static: a timer left running would slow the next form's sends.
+                    ((System.Timers.Timer)typeof(UDPWorkThread).GetField("vTimerx", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(udp)).Enabled = false;
+                }
                 if (Get<TCPWorkThread>("sTCPWorkThread") != null) Get<TCPWorkThread>("sTCPWorkThread").stopTCPClient();
-                Form.Close();
+                if (Get<myComLibAPI>("mMyComLibAPI") != null) Get<myComLibAPI>("mMyComLibAPI").myComLibAPI_CloseCom();
             });
+            // The closed link reports back through the form; let that land before the form goes.
+            Thread.Sleep(300);
+            UiHost.Run(() => Form.Close());
         }
     }
 }
