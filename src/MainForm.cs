@@ -518,10 +518,17 @@ namespace WIFI_M01_Tool
             // The same index reads _sMqttModbusParaRegs, which has 50 slots. A 51st call throws
             // IndexOutOfRangeException before the row is filled.
             DataGridViewRow row = dataGridView_modbusParm.Rows[mbParmCurRowNum - 1];
-            DataGridViewComboBoxCell cbc1 = new DataGridViewComboBoxCell();
+            // The topic and function cells are the columns' own combo cells; only their item lists
+            // are set here, as Mono's cell setter inserts a cell instead of replacing one.
+            DataGridViewComboBoxCell cbc1 = (DataGridViewComboBoxCell)row.Cells[1];
+
+            row.Cells[2].Value = _sMqttModbusParaRegs[mbParmCurRowNum - 1].function_tag;
+            row.Cells[3].Value = _sMqttModbusParaRegs[mbParmCurRowNum - 1].slave_addr;
+            row.Cells[5].Value = _sMqttModbusParaRegs[mbParmCurRowNum - 1].register_addr;
 
             // The empty first item lets a row carry no topic. The order of the rest must stay the
             // same as topicList, or the values set below would not be found among the items.
+            cbc1.Items.Clear();
             cbc1.Items.AddRange(new object[] { "" });
             cbc1.Items.AddRange(new object[] { "发布主题1" });
             cbc1.Items.AddRange(new object[] { "发布主题2" });
@@ -533,11 +540,11 @@ namespace WIFI_M01_Tool
             cbc1.Items.AddRange(new object[] { "订阅主题3" });
             cbc1.Items.AddRange(new object[] { "订阅主题4" });
             cbc1.Items.AddRange(new object[] { "订阅主题5" });
-            row.Cells[1] = cbc1;
 
-            cbc1 = new DataGridViewComboBoxCell();
+            cbc1 = (DataGridViewComboBoxCell)row.Cells[4];
             // The empty first item covers unknown function codes. The other texts must match the
             // strings assigned in the switch exactly.
+            cbc1.Items.Clear();
             cbc1.Items.AddRange(new object[] { "" });
             cbc1.Items.AddRange(new object[] { "1.读DO线圈状态" });
             cbc1.Items.AddRange(new object[] { "2.读DI输入状态" });
@@ -545,14 +552,6 @@ namespace WIFI_M01_Tool
             cbc1.Items.AddRange(new object[] { "4.读输入寄存器" });
             cbc1.Items.AddRange(new object[] { "5.写DO线圈" });
             cbc1.Items.AddRange(new object[] { "6.写保持寄存器" });
-            row.Cells[4] = cbc1;
-
-            // The function tag, slave address and register address are written after the two
-            // combo cells are replaced: Mono's cell setter inserts rather than replaces, which
-            // would shift values written earlier one column to the right.
-            row.Cells[2].Value = _sMqttModbusParaRegs[mbParmCurRowNum - 1].function_tag;
-            row.Cells[3].Value = _sMqttModbusParaRegs[mbParmCurRowNum - 1].slave_addr;
-            row.Cells[5].Value = _sMqttModbusParaRegs[mbParmCurRowNum - 1].register_addr;
 
             // topicJsonKey and topicList are parallel arrays in the same order. The position of
             // the matching key therefore gives the display name, e.g. "subscribe_key2" at index 6

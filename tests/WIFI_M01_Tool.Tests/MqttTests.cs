@@ -146,7 +146,8 @@ namespace WIFI_M01_Tool.Tests
             UiHost.Run(() =>
             {
                 var rows = Grid("dataGridView_modbusParm").Rows;
-                Assert.Equal(new object[] { "3", "订阅主题1", "set", 255, "6.写保持寄存器", 65535 }, rows[2].Cells.Cast<DataGridViewCell>().Take(6).Select(c => c.Value));
+                Assert.Equal(new object[] { "3", "订阅主题1", "set", 255, "6.写保持寄存器", 65535 }, rows[2].Cells.Cast<DataGridViewCell>().Select(c => c.Value));
+                Assert.IsType<DataGridViewTextBoxCell>(rows[2].Cells[2]);
                 Assert.Equal("1.读DO线圈状态", rows[1].Cells[4].Value);
             });
             Assert.Equal("subscribe_key1", (string)module.ModbusRows[2]["topic"]);
