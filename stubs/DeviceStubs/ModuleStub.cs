@@ -25,11 +25,11 @@ namespace DeviceStubs
         /// <summary>The size of each firmware chunk appended to the image, in order.</summary>
         public readonly List<int> Chunks = new List<int>();
 
-        public ModuleStub(string imagePath, int port = 8899)
+        public ModuleStub(string imagePath)
         {
             this.imagePath = imagePath;
             Reset();
-            udp = new UdpClient(new IPEndPoint(IPAddress.Any, port));
+            udp = new UdpClient(new IPEndPoint(IPAddress.Any, 8899));
             var t = new Thread(Serve);
             t.IsBackground = true;
             t.Start();

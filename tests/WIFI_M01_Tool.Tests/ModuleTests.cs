@@ -169,26 +169,25 @@ namespace WIFI_M01_Tool.Tests
             Assert.Equal("启动连接", d.Text("button_startServerA"));
         }
 
+        /// <summary>Writes an ID through the hidden button's handler and waits for the message.</summary>
+        void WriteId(string id, string message)
+        {
+            d.Type("textBox_ID", id);
+            d.Handler("button_FactorySet_Click");
+            UiHost.WaitMessage(message);
+        }
+
         [Fact]
         public void J12_DeviceIdTakesEightDigitsOrSixteenHexWithPort6666()
         {
             d.Connect();
-            d.Type("textBox_ID", "87654321");
-            d.Handler("button_FactorySet_Click");
-            UiHost.WaitMessage("设备ID设置成功");
+            WriteId("87654321", "设备ID设置成功");
             Assert.Equal("87654321", (string)module["device_id"]);
-            d.Type("textBox_ID", "8765432A");
-            d.Handler("button_FactorySet_Click");
-            UiHost.WaitMessage("设备ID的字符需在数字0-9之间");
+            WriteId("8765432A", "设备ID的字符需在数字0-9之间");
             d.Type("textBox_RPORT_485", "6666");
-            d.Handler("button_FactorySet_Click");
-            UiHost.WaitMessage("应为16个字符");
-            d.Type("textBox_ID", "0123456789abcdef");
-            d.Handler("button_FactorySet_Click");
-            UiHost.WaitMessage("设备ID的字符需在数字0-9或字母A-F之间");
-            d.Type("textBox_ID", "0123456789ABCDEF");
-            d.Handler("button_FactorySet_Click");
-            UiHost.WaitMessage("设备ID设置成功");
+            WriteId("8765432A", "应为16个字符");
+            WriteId("0123456789abcdef", "设备ID的字符需在数字0-9或字母A-F之间");
+            WriteId("0123456789ABCDEF", "设备ID设置成功");
             Assert.Equal("0123456789ABCDEF", (string)module["device_id"]);
         }
 

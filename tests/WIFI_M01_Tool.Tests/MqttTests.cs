@@ -207,7 +207,7 @@ namespace WIFI_M01_Tool.Tests
             InsertRows(2);
             Row(0, "发布主题1", "temp", "1", "3.读保持寄存器", "100");
             Row(1, "订阅主题2", "set", "9", "5.写DO线圈", "7");
-            UiHost.DialogAnswer = dialog => Accept(dialog, file);
+            UiHost.DialogAnswer = dialog => UiHost.Accept(dialog, file);
             try
             {
                 d.Click("button_exportJson");
@@ -237,14 +237,6 @@ namespace WIFI_M01_Tool.Tests
                 UiHost.DialogAnswer = null;
                 File.Delete(file);
             }
-        }
-
-        /// <summary>Types the file name into Mono's file dialog and presses its Open/Save button.</summary>
-        internal static void Accept(FileDialog dialog, string file)
-        {
-            var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
-            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog)).Text = file;
-            ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(dialog)).PerformClick();
         }
     }
 }

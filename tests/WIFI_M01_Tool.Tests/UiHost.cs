@@ -99,6 +99,14 @@ namespace WIFI_M01_Tool.Tests
             throw new TimeoutException("no message box with: " + contains);
         }
 
+        /// <summary>Types the file name into Mono's file dialog and presses its Open/Save button.</summary>
+        public static void Accept(FileDialog dialog, string file)
+        {
+            var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog)).Text = file;
+            ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(dialog)).PerformClick();
+        }
+
         public static void ClearMessages()
         {
             string m;

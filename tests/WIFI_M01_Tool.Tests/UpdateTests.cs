@@ -35,7 +35,7 @@ namespace WIFI_M01_Tool.Tests
 
         void Browse()
         {
-            UiHost.DialogAnswer = dialog => MqttTests.Accept(dialog, firmware);
+            UiHost.DialogAnswer = dialog => UiHost.Accept(dialog, firmware);
             try { d.Click("button_browseFirmware"); }
             finally { UiHost.DialogAnswer = null; }
             Assert.Equal(firmware, d.Text("textBox_filePath"));
