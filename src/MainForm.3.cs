@@ -722,12 +722,12 @@ namespace WIFI_M01_Tool
                     else
                         jsonStr = "WRITE_MODBUS_SETTING" + Newtonsoft.Json.JsonConvert.SerializeObject(data);
 
-                    sUDPWorkThread.sendToMsgToPort8899(jsonStr);
-
-                    // Step 4 arms the timer timeout for the row just sent.
+                    // Step 4 arms the timer timeout for the row about to be sent. The wait flag is
+                    // raised before sending, so a reply that comes back at once clears it.
                     sUDP_WorkStep = 4;
-                        jsonStr = null;
                         waitWtMbParmRetFlag = true;
+                    sUDPWorkThread.sendToMsgToPort8899(jsonStr);
+                        jsonStr = null;
                         // Spins until waitWtMbParmRetFlag is cleared elsewhere or the timer sets
                         // timeoutFlag. On a timeout the remaining rows are not sent.
                         while (waitWtMbParmRetFlag)

@@ -75,14 +75,13 @@ namespace WIFI_M01_Tool
                     Array.Copy(firmwareBytes, offset, chunkToSend, 0, bytesToSend);
 
                     {
-                        sUDPWorkThread.sendBytesToPort8899(chunkToSend);
-                        // The flag is raised after the chunk is sent, so an acknowledgement that
-                        // clears it before this line runs would be overwritten and then waited for
-                        // again.
+                        // The flag is raised before the chunk is sent, so an acknowledgement that
+                        // comes back at once clears it and is not waited for again.
                         updateParaRegs.waitOtaDvcAckFlag = true;
                         // Work step 7 is set together with the wait flag, and the wait loop
                         // depends on both being in place before it starts.
                         sUDP_WorkStep = 7;
+                        sUDPWorkThread.sendBytesToPort8899(chunkToSend);
                         // Busy-waits until waitOtaDvcAckFlag is cleared elsewhere. The loop only
                         // ends early when waitOtaDvcAckTimeOutFlag is set, so if neither flag
                         // changes this thread spins forever with updatingFlag still true.
