@@ -675,7 +675,7 @@ namespace WIFI_M01_Tool
         private void comboBox_MODE_SelectedIndexChanged(object sender, EventArgs e)
         {
             // In every mode other than DTU this hides the serial-number controls and widens the
-            // combo box. Choosing DTU does not show them again here.
+            // combo box; choosing DTU shows them again.
             if ((comboBox_MODE.SelectedIndex != (int)devMode.DTU))
             {
                 comboBox_MODE.Size = new System.Drawing.Size(263, 20);
@@ -687,7 +687,11 @@ namespace WIFI_M01_Tool
             }
             else
             {
-
+                textBox_dtuId.Visible = true;
+                textBox_staOuttime.Visible = true;
+                label12.Visible = true;
+                label13.Visible = true;
+                button_cpId.Visible = true;
             }
         }
         private void button_cpId_Click(object sender, EventArgs e)

@@ -203,21 +203,19 @@ namespace WIFI_M01_Tool.Tests
         }
 
         [Fact]
-        public void J25_DtuSerialIsCopiedAndOtherModesHideIt()
+        public void J25_DtuModeShowsSerialToCopyAndOtherModesHideIt()
         {
             d.Connect();
+            string[] dtuControls = { "textBox_dtuId", "textBox_staOuttime", "label12", "label13", "button_cpId" };
+            Func<bool[]> shown = () => UiHost.Run(() => dtuControls.Select(c => d.Get<Control>(c).Visible).ToArray());
+            UiHost.Run(() => { d.Get<ComboBox>("comboBox_MODE").SelectedItem = "DTU模式"; });
+            Assert.All(shown(), Assert.True);
             Assert.Equal("6251200112345678", d.Text("textBox_dtuId"));
-            d.Handler("button_cpId_Click");
+            d.Click("button_cpId");
             UiHost.WaitMessage("已成功复制到剪贴板");
             Assert.Equal("6251200112345678", UiHost.Run(() => Clipboard.GetText()));
-            UiHost.Run(() =>
-            {
-                var combo = d.Get<ComboBox>("comboBox_MODE");
-                combo.SelectedIndex = 2;
-                d.Get<TextBox>("textBox_dtuId").Visible = d.Get<Button>("button_cpId").Visible = true;
-                combo.SelectedIndex = 1;
-                Assert.False(d.Get<TextBox>("textBox_dtuId").Visible || d.Get<Button>("button_cpId").Visible || d.Get<TextBox>("textBox_staOuttime").Visible);
-            });
+            UiHost.Run(() => { d.Get<ComboBox>("comboBox_MODE").SelectedItem = "MQTT网关模式"; });
+            Assert.All(shown(), Assert.False);
         }
     }
 }
