@@ -47,7 +47,7 @@ namespace DeviceStubs
                         while (buffer.Count >= 4)
                         {
                             int total = (buffer[2] << 8 | buffer[3]) + 4;
-                            if (buffer[0] != 0x29 || buffer[1] != 0x29 || total < 24)
+                            if (buffer[0] != 0x29 || buffer[1] != 0x29 || total < 23)
                             {
                                 Console.WriteLine("bad frame: " + Hex(buffer.ToArray()));
                                 buffer.Clear();
