@@ -260,8 +260,8 @@ namespace WIFI_M01_Tool
                         if (updateParaRegs.waitOtaDvcAckCurTime >= updateParaRegs.waitOtaDvcAckMaxTime)
                         {
                             updateParaRegs.waitOtaDvcAckCurTime = 0;
-                            updateParaRegs.waitOtaDvcAckFlag = false;
                             updateParaRegs.waitOtaDvcAckTimeOutFlag = true;
+                            updateParaRegs.waitOtaDvcAckFlag = false;
                             sUDP_WorkStep = 200;
                             sUDPWorkThread.WtMbParmEndFlag = 'A';
                         }

@@ -82,10 +82,12 @@ namespace WIFI_M01_Tool
                         // depends on both being in place before it starts.
                         sUDP_WorkStep = 7;
                         sUDPWorkThread.sendBytesToPort8899(chunkToSend);
-                        // Busy-waits until waitOtaDvcAckFlag is cleared elsewhere. The loop only
-                        // ends early when waitOtaDvcAckTimeOutFlag is set, so if neither flag
-                        // changes this thread spins forever with updatingFlag still true.
-                        while (updateParaRegs.waitOtaDvcAckFlag == true)
+                        // Busy-waits until waitOtaDvcAckFlag is cleared elsewhere. A timeout or an
+                        // error reply raises waitOtaDvcAckTimeOutFlag before clearing it, so the
+                        // loop also runs on while that flag is set and ends the update as failed.
+                        // If neither flag changes this thread spins forever with updatingFlag
+                        // still true.
+                        while (updateParaRegs.waitOtaDvcAckFlag == true || updateParaRegs.waitOtaDvcAckTimeOutFlag == true)
                         {
                             if (updateParaRegs.waitOtaDvcAckTimeOutFlag == true)
                             {

@@ -67,8 +67,13 @@ namespace WIFI_M01_Tool.Tests
             {
                 d.Click("button_update");
                 UiHost.WaitMessage("固件失败，请重试。", 25000);
+                // Only the first chunk went out: an unacknowledged chunk is not followed by the next.
+                int chunks = 0;
+                IPEndPoint from = null;
+                while (silent.Available > 0)
+                    if (silent.Receive(ref from).Length == 1024) chunks++;
+                Assert.Equal(1, chunks);
             }
-            UiHost.Run(() => Assert.Equal(0, d.Get<ProgressBar>("progressBar_update").Value));
         }
 
         [Fact]
