@@ -110,8 +110,8 @@ namespace WIFI_M01_Tool
                 byte[] retArr = sCALLABEX_IOT_Pro.makeCALLABEX_IOT_Packaget(36);
                 if (retArr != null)
                 {   sTCPWorkThread.SendMsg(retArr, retArr.Length);
+                    displayForm('T', "COM:  " + MyUtil.byteArray_HexStr(retArr, retArr.Length) + "\r\n");
                 }
-                displayForm('T', "COM:  " + MyUtil.byteArray_HexStr(retArr, retArr.Length) + "\r\n");
             }
         }
 
@@ -384,9 +384,9 @@ namespace WIFI_M01_Tool
                         return;
                     }else sMqttCloudParaRegs.host_url = dataGridView_cloudParm.Rows[0].Cells[1].Value.ToString();
 
-                    // Convert.ToInt32 turns an empty (null) cell into 0, so an empty port passes
-                    // the 0-65535 check as port 0.
-                    sMqttCloudParaRegs.host_port = Convert.ToInt32(dataGridView_cloudParm.Rows[1].Cells[1].Value);
+                    // An empty (null) cell becomes 0, so an empty port passes the 0-65535 check as
+                    // port 0. Text that is no number becomes -1 and is refused.
+                    sMqttCloudParaRegs.host_port = MyUtil.cellValue_ToInt(dataGridView_cloudParm.Rows[1].Cells[1].Value);
 
                     if (dataGridView_cloudParm.Rows[2].Cells[1].Value == null)
                     {
@@ -567,10 +567,10 @@ namespace WIFI_M01_Tool
                     // Empty cells become 0. Each of these four values has a lower bound above 0
                     // (poll delay uses C_TOPIC_NUM as its lower bound), so an empty cell is
                     // rejected below.
-                    _sMqttDeviceParaRegs.wait_rsp_time = Convert.ToInt32(dataGridView_deviceParm.Rows[0].Cells[1].Value);
-                    _sMqttDeviceParaRegs.poll_delay_time = Convert.ToInt32(dataGridView_deviceParm.Rows[1].Cells[1].Value);
-                    _sMqttDeviceParaRegs.heart_intv= Convert.ToInt32(dataGridView_deviceParm.Rows[2].Cells[1].Value);
-                    _sMqttDeviceParaRegs.upload_intv = Convert.ToInt32(dataGridView_deviceParm.Rows[3].Cells[1].Value);
+                    _sMqttDeviceParaRegs.wait_rsp_time = MyUtil.cellValue_ToInt(dataGridView_deviceParm.Rows[0].Cells[1].Value);
+                    _sMqttDeviceParaRegs.poll_delay_time = MyUtil.cellValue_ToInt(dataGridView_deviceParm.Rows[1].Cells[1].Value);
+                    _sMqttDeviceParaRegs.heart_intv= MyUtil.cellValue_ToInt(dataGridView_deviceParm.Rows[2].Cells[1].Value);
+                    _sMqttDeviceParaRegs.upload_intv = MyUtil.cellValue_ToInt(dataGridView_deviceParm.Rows[3].Cells[1].Value);
 
                     if (_sMqttDeviceParaRegs.wait_rsp_time > 60000 || _sMqttDeviceParaRegs.wait_rsp_time<50)
                     {
@@ -690,7 +690,7 @@ namespace WIFI_M01_Tool
                         return;
                     }
                     // An empty cell becomes 0 and is then rejected by the 1-255 check.
-                    _sMqttModbusParaRegs[n].slave_addr = Convert.ToInt32(dataGridView_modbusParm.Rows[n].Cells[3].Value);  //站号
+                    _sMqttModbusParaRegs[n].slave_addr = MyUtil.cellValue_ToInt(dataGridView_modbusParm.Rows[n].Cells[3].Value);  //站号
 
                     if (_sMqttModbusParaRegs[n].slave_addr < 1 || _sMqttModbusParaRegs[n].slave_addr > 255)
                     {   textBox_result.Text = " 第" + (n + 1).ToString() + "站号需在1-255范围内！";
@@ -698,7 +698,7 @@ namespace WIFI_M01_Tool
                     }
 
                     // An empty cell becomes 0, which passes as register address 0.
-                    _sMqttModbusParaRegs[n].register_addr = Convert.ToInt32(dataGridView_modbusParm.Rows[n].Cells[5].Value);//寄存器地址
+                    _sMqttModbusParaRegs[n].register_addr = MyUtil.cellValue_ToInt(dataGridView_modbusParm.Rows[n].Cells[5].Value);//寄存器地址
 
                     if (_sMqttModbusParaRegs[n].register_addr < 0 || _sMqttModbusParaRegs[n].register_addr > 65535)
                     {   textBox_result.Text = " 第" + (n + 1).ToString() + "寄存器地址需在0-65535范围内！";

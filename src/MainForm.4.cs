@@ -172,8 +172,8 @@ namespace WIFI_M01_Tool
             sMqttCloudParaRegs.host_url = dataGridView_cloudParm.Rows[0].Cells[1].Value.ToString();
 
             // An empty cell gives 0 here, which still passes the 0-65535 port check below. A
-            // non-numeric value throws, and that exception is not caught in this method.
-            sMqttCloudParaRegs.host_port = Convert.ToInt32(dataGridView_cloudParm.Rows[1].Cells[1].Value);
+            // non-numeric value gives -1, which that check refuses.
+            sMqttCloudParaRegs.host_port = MyUtil.cellValue_ToInt(dataGridView_cloudParm.Rows[1].Cells[1].Value);
 
 
             if ((dataGridView_cloudParm.Rows[2].Cells[1].Value == null))
@@ -383,10 +383,10 @@ namespace WIFI_M01_Tool
 
             //Device
 
-            _sMqttDeviceParaRegs.wait_rsp_time = Convert.ToInt32(dataGridView_deviceParm.Rows[0].Cells[1].Value);
-            _sMqttDeviceParaRegs.poll_delay_time = Convert.ToInt32(dataGridView_deviceParm.Rows[1].Cells[1].Value);
-            _sMqttDeviceParaRegs.heart_intv = Convert.ToInt32(dataGridView_deviceParm.Rows[2].Cells[1].Value);
-            _sMqttDeviceParaRegs.upload_intv = Convert.ToInt32(dataGridView_deviceParm.Rows[3].Cells[1].Value);
+            _sMqttDeviceParaRegs.wait_rsp_time = MyUtil.cellValue_ToInt(dataGridView_deviceParm.Rows[0].Cells[1].Value);
+            _sMqttDeviceParaRegs.poll_delay_time = MyUtil.cellValue_ToInt(dataGridView_deviceParm.Rows[1].Cells[1].Value);
+            _sMqttDeviceParaRegs.heart_intv = MyUtil.cellValue_ToInt(dataGridView_deviceParm.Rows[2].Cells[1].Value);
+            _sMqttDeviceParaRegs.upload_intv = MyUtil.cellValue_ToInt(dataGridView_deviceParm.Rows[3].Cells[1].Value);
 
             if ((_sMqttDeviceParaRegs.wait_rsp_time > 60000))
             {
@@ -525,14 +525,14 @@ namespace WIFI_M01_Tool
                     return;
                 }
 
-                _sMqttModbusParaRegs[i].slave_addr = Convert.ToInt32(dataGridView_modbusParm.Rows[i].Cells[3].Value);
+                _sMqttModbusParaRegs[i].slave_addr = MyUtil.cellValue_ToInt(dataGridView_modbusParm.Rows[i].Cells[3].Value);
                 if ((_sMqttModbusParaRegs[i].slave_addr < 1) || (_sMqttModbusParaRegs[i].slave_addr > 255))
                 {
                     textBox_result.Text = " 第" + (i + 1).ToString() + "站号需在1-255范围内！";
                     return;
                 }
 
-                _sMqttModbusParaRegs[i].register_addr = Convert.ToInt32(dataGridView_modbusParm.Rows[i].Cells[5].Value);
+                _sMqttModbusParaRegs[i].register_addr = MyUtil.cellValue_ToInt(dataGridView_modbusParm.Rows[i].Cells[5].Value);
                 if ((_sMqttModbusParaRegs[i].register_addr < 0) || (_sMqttModbusParaRegs[i].register_addr > 65535))
                 {
                     textBox_result.Text = " 第" + (i + 1).ToString() + "寄存器地址需在0-65535范围内！";

@@ -58,6 +58,18 @@ namespace WIFI_M01_Tool
         }
 
         /// <summary>
+        /// Number typed in a grid cell. An empty cell gives 0, as Convert.ToInt32 does; text that is
+        /// no number gives -1, which every range check on these cells refuses.
+        /// </summary>
+        public static int cellValue_ToInt(object value)
+        {
+            string text = Convert.ToString(value);
+            int result;
+            if (text.Length == 0) return 0;
+            return int.TryParse(text, out result) ? result : -1;
+        }
+
+        /// <summary>
         /// 字节数组转十六进制字符串
         /// </summary>
         /// <param name="msg">源数组</param>

@@ -50,7 +50,7 @@ namespace WIFI_M01_Tool
             int kk = src.Length;
             for (int i = 0; i < kk; i++)
             {
-                Int16 x1 = Convert.ToInt16(src[i]);
+                Int32 x1 = Convert.ToInt32(src[i]);
                 // Only character codes 10 to 127 pass, so tab and non-ASCII text fail. An empty
                 // string passes.
                 if (x1 < 10 || x1 > 127)

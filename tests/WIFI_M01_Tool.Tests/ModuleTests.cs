@@ -96,10 +96,13 @@ namespace WIFI_M01_Tool.Tests
                 UiHost.WaitMessage(bad.Item3);
             }
             d.Type("textBox_RPORT_485", "6000");
-            d.Type("textBox_staOuttime", "121");
-            d.Click("button_commParm");
-            UiHost.WaitMessage("超时重启时间应设置在10-120秒内");
-            Assert.Equal("30", d.Text("textBox_staOuttime"));
+            foreach (string timeout in new[] { "121", "ab" })
+            {
+                d.Type("textBox_staOuttime", timeout);
+                d.Click("button_commParm");
+                UiHost.WaitMessage("超时重启时间应设置在10-120秒内");
+                Assert.Equal("30", d.Text("textBox_staOuttime"));
+            }
             Assert.DoesNotContain(module.Received, f => f.StartsWith("WRITE_COMM_SETTING"));
         }
 
@@ -142,9 +145,12 @@ namespace WIFI_M01_Tool.Tests
             UiHost.WaitMessage("WIFI参数设置成功");
             Assert.Equal("office", (string)module["wifi_ssid"]);
             Assert.Equal("pw123456", (string)module["wifi_password"]);
-            d.Type("textBox_WIFINAME", "办公室");
-            d.Click("button_WIFISET");
-            UiHost.WaitMessage("热点名称错误");
+            foreach (string name in new[] { "办公室", "사무실" })
+            {
+                d.Type("textBox_WIFINAME", name);
+                d.Click("button_WIFISET");
+                UiHost.WaitMessage("热点名称错误");
+            }
         }
 
         [Fact]

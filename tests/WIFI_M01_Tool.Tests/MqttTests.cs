@@ -73,7 +73,8 @@ namespace WIFI_M01_Tool.Tests
         public void J14_CloudWriteChecks()
         {
             foreach (var bad in new[] { Tuple.Create(0, (object)null, "请输入云服务器网址！"), Tuple.Create(0, (object)new string('a', 101), "云服务器字符长度不能超过100个字符！"),
-                Tuple.Create(1, (object)"65536", "云服务器端口必须在0-65535之间"), Tuple.Create(2, (object)null, "请输入用户登录ID！"),
+                Tuple.Create(1, (object)"65536", "云服务器端口必须在0-65535之间"), Tuple.Create(1, (object)"18a3", "云服务器端口必须在0-65535之间"),
+                Tuple.Create(2, (object)null, "请输入用户登录ID！"),
                 Tuple.Create(4, (object)new string('p', 151), "用户密码字符长度不能超过150个字符！"), Tuple.Create(16, (object)new string('t', 101), "发布主题5字符长度不能超过100个字符！") })
             {
                 d.Click("button_RdMqttPara");
@@ -103,7 +104,8 @@ namespace WIFI_M01_Tool.Tests
             Result(" 设备参数读取成功!");
             Assert.Equal(60, UiHost.Run(() => Grid("dataGridView_deviceParm").Rows[2].Cells[1].Value));
             foreach (var bad in new[] { Tuple.Create(0, "49", "响应等待时间必须在50-60000(ms)之间"), Tuple.Create(1, "2501", "轮询延时时间必须在10-2500(ms)之间"),
-                Tuple.Create(2, "29", "心跳间隔时间必须在30-9999(秒)之间"), Tuple.Create(3, "0", "上传间隔时间必须在1-9999(秒)之间") })
+                Tuple.Create(2, "29", "心跳间隔时间必须在30-9999(秒)之间"), Tuple.Create(2, "6O", "心跳间隔时间必须在30-9999(秒)之间"),
+                Tuple.Create(3, "0", "上传间隔时间必须在1-9999(秒)之间") })
             {
                 string old = UiHost.Run(() => Grid("dataGridView_deviceParm").Rows[bad.Item1].Cells[1].Value.ToString());
                 Cell("dataGridView_deviceParm", bad.Item1, 1, bad.Item2);
@@ -187,6 +189,7 @@ namespace WIFI_M01_Tool.Tests
                 new[] { "发布主题1", "t", "1", "5.写DO线圈", "0", " 第1行发布主题不能与5、6功能码搭配！" },
                 new[] { "发布主题1", "t", "256", "1.读DO线圈状态", "0", " 第1站号需在1-255范围内！" },
                 new[] { "发布主题1", "t", "0", "1.读DO线圈状态", "0", " 第1站号需在1-255范围内！" },
+                new[] { "发布主题1", "t", "1x", "1.读DO线圈状态", "0", " 第1站号需在1-255范围内！" },
                 new[] { "发布主题1", "t", "1", "1.读DO线圈状态", "65536", " 第1寄存器地址需在0-65535范围内！" } })
             {
                 Row(0, bad[0], bad[1], bad[2], bad[3], bad[4]);
@@ -210,6 +213,10 @@ namespace WIFI_M01_Tool.Tests
             UiHost.DialogAnswer = dialog => UiHost.Accept(dialog, file);
             try
             {
+                Cell("dataGridView_cloudParm", 1, 1, "18a3");
+                d.Click("button_exportJson");
+                Assert.Equal("云服务器端口必须在0-65535之间", d.Text("textBox_result"));
+                Cell("dataGridView_cloudParm", 1, 1, "1883");
                 d.Click("button_exportJson");
                 UiHost.WaitMessage("参数已成功导出到");
                 JObject o = JObject.Parse(File.ReadAllText(file));
