@@ -35,12 +35,13 @@ namespace WIFI_M01_Tool
 
         public CALLABEX_IOT_Pro()
         { 
+            sEnableMake = false;
         }
         public CALLABEX_IOT_Pro(byte[] productid, byte[] deviceid)
         {
             // Frames start with two 0x29 bytes; decoding compares the first received byte against
             // these, so the parameterless constructor leaves regHead null and decoding then cannot
-            // run.
+            // run, and it disables packet building.
             regHead = new byte[2] { 0x29, 0x29 };
             productID = new byte[5];
             deviceID = new byte[8];
@@ -94,7 +95,7 @@ namespace WIFI_M01_Tool
         /// </summary>
         public byte[] makeCALLABEX_IOT_Packaget(UInt16 cmdID)
         {
-            byte[] tMsg = new byte[2048];
+            byte[] tMsg = new byte[2048 + (msgBuffer == null ? 0 : msgBuffer.Length)];
             UInt16 i = 0;
             if (sEnableMake==false)
             {

@@ -197,7 +197,7 @@ namespace WIFI_M01_Tool
                         label_TCPFlag.Text = "已连接";
                         button_CloseClientA.Enabled = true;
                         button_OpenClientA.BackColor = Color.Red;
-                        button_startServerA.Text = "断开连接";
+                        button_OpenClientA.Text = "断开连接";
                         button_OpenClientA.Enabled = false;
                     }
                     else
@@ -206,7 +206,7 @@ namespace WIFI_M01_Tool
                         label_TCPFlag.Text = "未连接";
                         button_CloseClientA.Enabled = false;
                         button_OpenClientA.BackColor = Color.DodgerBlue;
-                        button_startServerA.Text = "启动连接";
+                        button_OpenClientA.Text = "启动连接";
                         button_OpenClientA.Enabled = true;
                     }
                 }));
@@ -722,9 +722,10 @@ namespace WIFI_M01_Tool
                 MessageBox.Show("端口参数存在非法字段！", "ERROR:");
                 return;
             }
-            int cStaoutTime = Convert.ToInt32(textBox_staOuttime.Text);
-            // The STA timeout must be 10 to 120 seconds. Outside that range the box is reset to 30
-            // and nothing is sent.
+            int cStaoutTime;
+            int.TryParse(textBox_staOuttime.Text, out cStaoutTime);
+            // The STA timeout must be 10 to 120 seconds. Outside that range, or when the box holds
+            // no number (taken as 0), the box is reset to 30 and nothing is sent.
             if (cStaoutTime > 120 || cStaoutTime< 10)
             {
                 MessageBox.Show("超时重启时间应设置在10-120秒内！", "ERROR:");
@@ -825,9 +826,8 @@ namespace WIFI_M01_Tool
         private void button_OpenClientA_Click(object sender, EventArgs e)
         {
 
-            // The test client needs an 8-character device ID. Only the length is checked here, and
-            // Convert.ToInt32 below throws on non-digits.
-            if (textBox_DeviceID.Text.Length != 8)
+            // The test client needs an 8-digit device ID.
+            if (textBox_DeviceID.Text.Length != 8 || !myCALLABEXCfgAPI.checkStrIsNumStr(textBox_DeviceID.Text))
             {
                 MessageBox.Show("请输入8为设备ID，限数字!", "错误提示：");
                 return;
@@ -845,13 +845,13 @@ namespace WIFI_M01_Tool
                 return;
             }
 
-            // The port needs 2 to 5 characters and at most 65535.
+            // The port needs 2 to 5 digits and at most 65535.
             if (textBox_rPort.Text.Length < 2 || textBox_rPort.Text.Length > 5)
             {
                 MessageBox.Show("端口号参数错误!", "错误提示：");
                 return;
             }
-            if (Convert.ToInt32(textBox_rPort.Text) > 65535)
+            if (!myCALLABEXCfgAPI.checkStrIsNumStr(textBox_rPort.Text) || Convert.ToInt32(textBox_rPort.Text) > 65535)
             {
                 MessageBox.Show("端口号参数错误!", "错误提示：");
                 return;
@@ -910,8 +910,8 @@ namespace WIFI_M01_Tool
             sTCPWorkThread.stopTCPClient();
             sTCPYes = false;
             sTCPWork = false;
-            // The 'T' mode appends "0" to the serial receive box.
-            displayForm('T', "0");
+            // The '0' mode with "N" shows the client as disconnected.
+            displayForm('0', "N");
 
         }
 

@@ -943,7 +943,7 @@ namespace WIFI_M01_Tool
             this.button_OpenClientA.Location = new System.Drawing.Point(10, 84);
             this.button_OpenClientA.Name = "button_OpenClientA";
             this.button_OpenClientA.Size = new System.Drawing.Size(80, 28);
-            this.button_OpenClientA.Text = "连接";
+            this.button_OpenClientA.Text = "启动连接";
             this.button_OpenClientA.TabIndex = 6;
             this.button_OpenClientA.Click += new System.EventHandler(this.button_OpenClientA_Click);
             // 

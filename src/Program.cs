@@ -76,7 +76,8 @@ namespace WIFI_M01_Tool
         public void startTCPClient()
         {
             // The timer is created before connecting. initClientAtask_Timer returns early once
-            // Enable is true, so repeated calls add no timers.
+            // Enable is true, and otherwise replaces any earlier timer, so repeated calls add no
+            // timers.
             initClientAtask_Timer();
             if ((sTCPRegs.rIP != null) && (sTCPRegs.rIP.Length >0))
             {
@@ -89,6 +90,8 @@ namespace WIFI_M01_Tool
         }
         public void stopTCPClient()
         {
+            // The timer goes with the connection; the next startTCPClient creates a new one.
+            if (vTimerx != null) { vTimerx.Enabled = false; vTimerx.Dispose(); vTimerx = null; }
             sTCPRegs.Enable = false;
             sTCPRegs.openConnect = false;
             if (sTCPRegs.cilentA != null)
@@ -157,6 +160,7 @@ namespace WIFI_M01_Tool
             {
                 sTCPRegs.wTime = 20;
             }
+            if (vTimerx != null) { vTimerx.Enabled = false; vTimerx.Dispose(); }
             vTimerx = new System.Timers.Timer((double)(sTCPRegs.wTime));
             vTimerx.Elapsed += new ElapsedEventHandler(clientA_TimerTask);
             vTimerx.AutoReset = true;

@@ -184,7 +184,7 @@ namespace WIFI_M01_Tool
                 else
                 {
                     mUserCom.Write(desBuf, 0, len);
-                    Console.WriteLine(mComDevice.deviceType + "_TX:" + MyUtil.byteArray_HexStr(desBuf, desBuf.Length));
+                    Console.WriteLine(mComDevice.deviceType + "_TX:" + MyUtil.byteArray_HexStr(desBuf, len));
                 }
                 return true;
             }
@@ -219,13 +219,14 @@ namespace WIFI_M01_Tool
                             byte[] aa = new byte[clacRxWaitTime];
 
                             Array.Copy(mUserComRxRegs.nowRxBuffer, 0, aa, 0, (clacRxWaitTime));
+                            // This thread ends once the frame is handed on, so the next frame's
+                            // first read starts a new one, also while the callback still runs.
+                            mUserComRxRegs.rxThreadOn = false;
                             mUserComRxRegs.rxStep = 0;
                             mUserComRxRegs.nowRxLen = 0;
                             ComRxMsg_EventCallback(mComDevice.deviceType, aa);
                             Console.WriteLine(mComDevice.deviceType + "_RX:" + MyUtil.byteArray_HexStr(aa, clacRxWaitTime));
-                            // Ending the thread here means the next frame's first read starts a
-                            // new one.
-                            mUserComRxRegs.rxThreadOn = false;
+                            break;
                         }
                     }
                 }
@@ -269,6 +270,9 @@ namespace WIFI_M01_Tool
                         }
                         else
                         {
+                            // A frame longer than the buffer makes the buffer grow.
+                            if (mUserComRxRegs.nowRxLen + RxCnt > mUserComRxRegs.nowRxBuffer.Length)
+                                Array.Resize(ref mUserComRxRegs.nowRxBuffer, mUserComRxRegs.nowRxLen + RxCnt);
                             Array.Copy(xByte, 0, mUserComRxRegs.nowRxBuffer, mUserComRxRegs.nowRxLen, RxCnt);
                             mUserComRxRegs.nowRxLen += RxCnt;
                         }

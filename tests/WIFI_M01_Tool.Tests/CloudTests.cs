@@ -78,7 +78,8 @@ namespace WIFI_M01_Tool.Tests
         {
             foreach (var bad in new[] { new[] { "1234567", "127.0.0.100", "9100", "请输入8为设备ID" }, new[] { "12345678", "127.0.0.1", "9100", "IP参数错误!" },
                 new[] { "12345678", "127.0.0.100", "9", "端口号参数错误!" }, new[] { "12345678", "127.0.0.100", "123456", "端口号参数错误!" },
-                new[] { "12345678", "127.0.0.100", "65536", "端口号参数错误!" } })
+                new[] { "12345678", "127.0.0.100", "65536", "端口号参数错误!" }, new[] { "1234567a", "127.0.0.100", "9100", "请输入8为设备ID" },
+                new[] { "12345678", "127.0.0.100", "91a0", "端口号参数错误!" } })
             {
                 d.Type("textBox_DeviceID", bad[0]);
                 d.Type("textBox_rIP", bad[1]);
@@ -95,6 +96,7 @@ namespace WIFI_M01_Tool.Tests
             var sw = Stopwatch.StartNew();
             Open();
             Assert.True(UiHost.Run(() => d.Get<Button>("button_CloseClientA").Enabled));
+            Assert.Equal("启动连接", d.Text("button_startServerA"));
             Assert.Empty(Frames(1));
             var wait = Stopwatch.StartNew();
             while (Frames(1).Length == 0 && wait.ElapsedMilliseconds < 20000) Thread.Sleep(100);
@@ -102,8 +104,9 @@ namespace WIFI_M01_Tool.Tests
             byte[] heartbeat = Frames(1)[0];
             Assert.Equal(new byte[] { 0x12, 0x34, 0x56, 0x78 }, heartbeat.Skip(15).Take(4));
             d.Click("button_CloseClientA");
-            UiHost.WaitUntil(() => d.Text("label_TCPFlag") == "未连接");
+            Assert.Equal("未连接", d.Text("label_TCPFlag"));
             Assert.False(UiHost.Run(() => d.Get<Button>("button_CloseClientA").Enabled));
+            Assert.Equal("", d.Text("TextBox_AIOTUartRx"));
         }
 
         [Fact]
@@ -130,18 +133,46 @@ namespace WIFI_M01_Tool.Tests
         {
             Open();
             OpenSerial();
-            Assert.Equal(115200, ((SerialPort)typeof(myComLibAPI).GetField("mUserCom", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(d.Get<myComLibAPI>("mMyComLibAPI"))).BaudRate);
+            var api = d.Get<myComLibAPI>("mMyComLibAPI");
+            var port = (SerialPort)typeof(myComLibAPI).GetField("mUserCom", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(api);
+            Assert.Equal(115200, port.BaudRate);
             d.Type("TextBox_userTxMsg", "abc");
             d.Click("uartSendMsgBtn");
             Assert.Equal("abc", System.Text.Encoding.ASCII.GetString(ReadPeer(3)));
 
-            peer.Write(new byte[] { 0x01, 0x02, 0x03 }, 0, 3);
-            Thread.Sleep(200);
-            typeof(myComLibAPI).GetMethod("ComPort_DataReceived", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(d.Get<myComLibAPI>("mMyComLibAPI"), new object[] { null, null });
+            Action<byte[]> serialIn = bytes =>
+            {
+                peer.Write(bytes, 0, bytes.Length);
+                var wait = Stopwatch.StartNew();
+                while (port.BytesToRead < bytes.Length && wait.ElapsedMilliseconds < 2000) Thread.Sleep(1);
+                while (port.BytesToRead > 0)
+                    typeof(myComLibAPI).GetMethod("ComPort_DataReceived", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(api, new object[] { null, null });
+            };
+            serialIn(new byte[] { 0x01, 0x02, 0x03 });
             UiHost.WaitUntil(() => d.Text("TextBox_AIOTUartRx").Contains("COM:  29 29 00 16 00 24 "));
             Assert.Equal(new byte[] { 1, 2, 3 }, Payload(Frames(0x24).Last()));
             Assert.Equal(new byte[] { 1, 2, 3 }, ReadPeer(3));
+
+            // A frame longer than the receive buffer goes up whole.
+            byte[] longFrame = Enumerable.Range(0, 2100).Select(i => (byte)('0' + i % 7)).ToArray();
+            serialIn(longFrame);
+            UiHost.WaitUntil(() => Payload(Frames(0x24).Last()).Length > 3);
+            Assert.Equal(longFrame, Payload(Frames(0x24).Last()));
+
+            // A frame whose first bytes come while the callback for the one before still runs
+            // (held here by the busy UI thread) is delivered too.
+            int before = Frames(0x24).Length;
+            var ui = new ManualResetEvent(false);
+            UiHost.Run(() => d.Form.BeginInvoke(new Action(() => ui.WaitOne())));
+            serialIn(new byte[] { 4 });
+            var sw = Stopwatch.StartNew();
+            while (Frames(0x24).Length == before && sw.ElapsedMilliseconds < 5000) Thread.Sleep(1);
+            for (int i = 0; i < 40; i++)
+            {
+                serialIn(new byte[] { 5 });
+                if (i == 5) ui.Set();
+            }
+            UiHost.WaitUntil(() => Frames(0x24).Skip(before + 1).Sum(f => Payload(f).Length) == 40);
 
             d.Click("openUartBtn");
             Assert.Equal("打开串口", d.Text("openUartBtn"));
