@@ -284,9 +284,9 @@ namespace WIFI_M01_Tool
                     sMaxPassCnt = 0;
                     uDPWK_Step = 0;
                     // A preset of 40 makes the first "+++" go out on the 11th send-logic tick, not
-                    // the 51st.
+                    // the 51st. Broadcasting starts only if the listen socket was bound.
                     sUDP_SendTimer = 40;
-                    sUDP_BroadcastEn = true;
+                    sUDP_BroadcastEn = sUDPServerEn;
                 }
             }
         }
@@ -325,14 +325,15 @@ namespace WIFI_M01_Tool
             try
             {
                 // Binding to the given local IP picks the adapter that receives replies. On
-                // failure the socket is closed and sUDPServerEn stays false, so a later
-                // startUDPServer calls this again.
+                // failure the socket is closed and dropped and sUDPServerEn stays false, so a
+                // later startUDPServer calls this again.
                 serverUDP.Bind(point);  //绑定的目的是为了接收用户发送过来的请求
                                         //将UDP套接字绑定到特定的本地终结点(主要用于接收发送方发送的数据，以便作出回应)
             }
             catch
             {
                 serverUDP.Close();
+                serverUDP = null;
                 return ;
             }
             sUDPServerWork = true;
