@@ -455,7 +455,7 @@ namespace WIFI_M01_Tool
                 else topic = dataGridView_modbusParm.Rows[i].Cells[4].Value.ToString();
 
                 // funcList index j maps to function code j+1, giving codes 1-6.
-                for (j = 0; j < 6; j++)
+                for (j = 0; j < C_FUNC_NUM; j++)
                 {
                     if (funcList[j].Equals(topic))
                     {

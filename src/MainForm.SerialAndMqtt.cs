@@ -15,13 +15,13 @@ namespace WIFI_M01_Tool
             {   case 100:
                     sTCPYes = true;
                     System.Console.WriteLine("AIOT连接通知：     " + msg);
-                    // Decodes the frame once to get the message ID. Case 35 decodes again before
-                    // it reads msgDataBuffer.
+                    // Decodes the frame once to get the message ID. The pass-through case decodes
+                    // again before it reads msgDataBuffer.
                     msgID = sCALLABEX_IOT_Pro.decodeCALLABEX_IOT_Packaget(bMsg);
                     switch(msgID)
-                    {   case 1:
+                    {   case CALLABEX_IOT_Pro.CON_DOWNCMD_HEART:
                             break; 
-                        case 35:
+                        case CALLABEX_IOT_Pro.CON_DOWNCMD_TC:
                             sCALLABEX_IOT_Pro.decodeCALLABEX_IOT_Packaget(bMsg);
                             displayForm('T', "TCP:  " + MyUtil.byteArray_HexStr(sCALLABEX_IOT_Pro.msgDataBuffer,sCALLABEX_IOT_Pro.msgDataBuffer.Length) + "\r\n");
                             // Cloud payloads are written to the serial port only while it is open;
@@ -55,7 +55,7 @@ namespace WIFI_M01_Tool
                     System.Console.WriteLine("AIOT连接通知：     " + msg);
                     break;
                 case 300:
-                    retArr = sCALLABEX_IOT_Pro.makeCALLABEX_IOT_Packaget(1);
+                    retArr = sCALLABEX_IOT_Pro.makeCALLABEX_IOT_Packaget(CALLABEX_IOT_Pro.CON_UPCMD_HEART);
                     // A type-1 packet goes out only while the link is marked up.
                     if (retArr != null && sTCPYes == true)
                     {   sTCPWorkThread.SendMsg(retArr, retArr.Length);
@@ -103,11 +103,11 @@ namespace WIFI_M01_Tool
         private void UserComOneRx_Callback(string type, byte[] msg)
         {   if (msg == null) return;
             if (msg.Length < 1) return;
-            // Serial data is wrapped as packet type 36 and sent only while the cloud link is up;
-            // otherwise it is discarded.
+            // Serial data is wrapped as a pass-through packet and sent only while the cloud link
+            // is up; otherwise it is discarded.
             if(sTCPYes == true)
             {   sCALLABEX_IOT_Pro.setMsgBuffer(msg, (ushort)msg.Length);
-                byte[] retArr = sCALLABEX_IOT_Pro.makeCALLABEX_IOT_Packaget(36);
+                byte[] retArr = sCALLABEX_IOT_Pro.makeCALLABEX_IOT_Packaget(CALLABEX_IOT_Pro.CON_UPCMD_TC);
                 if (retArr != null)
                 {   sTCPWorkThread.SendMsg(retArr, retArr.Length);
                     displayForm('T', "COM:  " + MyUtil.byteArray_HexStr(retArr, retArr.Length) + "\r\n");
@@ -125,7 +125,7 @@ namespace WIFI_M01_Tool
             if (sTCPYes == true)
             {    if (retArr.Length > 0)
                     sCALLABEX_IOT_Pro.setMsgBuffer(retArr, (ushort)retArr.Length);
-                retArr = sCALLABEX_IOT_Pro.makeCALLABEX_IOT_Packaget(36);
+                retArr = sCALLABEX_IOT_Pro.makeCALLABEX_IOT_Packaget(CALLABEX_IOT_Pro.CON_UPCMD_TC);
                 if (retArr != null)
                 {   sTCPWorkThread.SendMsg(retArr, retArr.Length);
                 }
@@ -144,7 +144,7 @@ namespace WIFI_M01_Tool
         {
             // The timer is reused if it already exists. Elapsed fires every 100 ms on a
             // thread-pool thread, not the UI thread.
-            if (vTimerOne == null) vTimerOne = new System.Timers.Timer(100);
+            if (vTimerOne == null) vTimerOne = new System.Timers.Timer(C_TIMER_THREAD);
             vTimerOne.Elapsed += ComOne_TimerTask;  //每100ms执行一次事件；
             vTimerOne.AutoReset = true;             //设置是执行一次（false）还是一直执行(true)；
             vTimerOne.Enabled = true;               //是否执行System.Timers.Timer.Elapsed事件；
@@ -429,9 +429,9 @@ namespace WIFI_M01_Tool
                     {   sMqttCloudParaRegs.subscribe_key4 = "";
                     }else sMqttCloudParaRegs.subscribe_key4 = dataGridView_cloudParm.Rows[9].Cells[1].Value.ToString();
 
-                    if (dataGridView_cloudParm.Rows[C_TOPIC_NUM].Cells[1].Value == null)
+                    if (dataGridView_cloudParm.Rows[10].Cells[1].Value == null)
                     {   sMqttCloudParaRegs.subscribe_key5 = "";
-                    }else sMqttCloudParaRegs.subscribe_key5 = dataGridView_cloudParm.Rows[C_TOPIC_NUM].Cells[1].Value.ToString();
+                    }else sMqttCloudParaRegs.subscribe_key5 = dataGridView_cloudParm.Rows[10].Cells[1].Value.ToString();
 
                     // Publish QoS is always sent as 0.
                     sMqttCloudParaRegs.publish_qos = 0;
@@ -456,7 +456,7 @@ namespace WIFI_M01_Tool
                     }else sMqttCloudParaRegs.publish_key5 = dataGridView_cloudParm.Rows[16].Cells[1].Value.ToString();
 
 
-                    if (sMqttCloudParaRegs.host_url.Length > C_TIMER_THREAD)
+                    if (sMqttCloudParaRegs.host_url.Length > 100)
                     {
                         textBox_result.Text = "云服务器字符长度不能超过100个字符！";
                         return;
@@ -466,12 +466,12 @@ namespace WIFI_M01_Tool
                         textBox_result.Text = "云服务器端口必须在0-65535之间";
                         return;
                     }
-                    if (sMqttCloudParaRegs.client_id.Length > C_TIMER_THREAD)
+                    if (sMqttCloudParaRegs.client_id.Length > 100)
                     {
                         textBox_result.Text = "用户登录ID字符长度不能超过100个字符！";
                         return;
                     }
-                    if (sMqttCloudParaRegs.username.Length > C_TIMER_THREAD)
+                    if (sMqttCloudParaRegs.username.Length > 100)
                     {
                         textBox_result.Text = "用户名字符长度不能超过100个字符！";
                         return;
@@ -481,52 +481,52 @@ namespace WIFI_M01_Tool
                         textBox_result.Text = "用户密码字符长度不能超过150个字符！";
                         return;
                     }
-                    if (sMqttCloudParaRegs.subscribe_key1.Length > C_TIMER_THREAD)
+                    if (sMqttCloudParaRegs.subscribe_key1.Length > 100)
                     {
                         textBox_result.Text = "订阅主题1字符长度不能超过100个字符！";
                         return;
                     }
-                    if (sMqttCloudParaRegs.subscribe_key2.Length > C_TIMER_THREAD)
+                    if (sMqttCloudParaRegs.subscribe_key2.Length > 100)
                     {
                         textBox_result.Text = "订阅主题2字符长度不能超过100个字符！";
                         return;
                     }
-                    if (sMqttCloudParaRegs.subscribe_key3.Length > C_TIMER_THREAD)
+                    if (sMqttCloudParaRegs.subscribe_key3.Length > 100)
                     {
                         textBox_result.Text = "订阅主题3字符长度不能超过100个字符！";
                         return;
                     }
-                    if (sMqttCloudParaRegs.subscribe_key4.Length > C_TIMER_THREAD)
+                    if (sMqttCloudParaRegs.subscribe_key4.Length > 100)
                     {
                         textBox_result.Text = "订阅主题4字符长度不能超过100个字符！";
                         return;
                     }
-                    if (sMqttCloudParaRegs.subscribe_key5.Length > C_TIMER_THREAD)
+                    if (sMqttCloudParaRegs.subscribe_key5.Length > 100)
                     {
                         textBox_result.Text = "订阅主题5字符长度不能超过100个字符！";
                         return;
                     }
-                    if (sMqttCloudParaRegs.publish_key1.Length > C_TIMER_THREAD)
+                    if (sMqttCloudParaRegs.publish_key1.Length > 100)
                     {
                         textBox_result.Text = "发布主题1字符长度不能超过100个字符！";
                         return;
                     }
-                    if (sMqttCloudParaRegs.publish_key2.Length > C_TIMER_THREAD)
+                    if (sMqttCloudParaRegs.publish_key2.Length > 100)
                     {
                         textBox_result.Text = "发布主题2字符长度不能超过100个字符！";
                         return;
                     }
-                    if (sMqttCloudParaRegs.publish_key3.Length > C_TIMER_THREAD)
+                    if (sMqttCloudParaRegs.publish_key3.Length > 100)
                     {
                         textBox_result.Text = "发布主题3字符长度不能超过100个字符！";
                         return;
                     }
-                    if (sMqttCloudParaRegs.publish_key4.Length > C_TIMER_THREAD)
+                    if (sMqttCloudParaRegs.publish_key4.Length > 100)
                     {
                         textBox_result.Text = "发布主题4字符长度不能超过100个字符！";
                         return;
                     }
-                    if (sMqttCloudParaRegs.publish_key5.Length > C_TIMER_THREAD)
+                    if (sMqttCloudParaRegs.publish_key5.Length > 100)
                     {
                         textBox_result.Text = "发布主题5字符长度不能超过100个字符！";
                         return;
@@ -564,9 +564,8 @@ namespace WIFI_M01_Tool
                 }
                 else if ((bool)radioButton_deviceParm.Checked == true)
                 {
-                    // Empty cells become 0. Each of these four values has a lower bound above 0
-                    // (poll delay uses C_TOPIC_NUM as its lower bound), so an empty cell is
-                    // rejected below.
+                    // Empty cells become 0. Each of these four values has a lower bound above 0, so
+                    // an empty cell is rejected below.
                     _sMqttDeviceParaRegs.wait_rsp_time = MyUtil.cellValue_ToInt(dataGridView_deviceParm.Rows[0].Cells[1].Value);
                     _sMqttDeviceParaRegs.poll_delay_time = MyUtil.cellValue_ToInt(dataGridView_deviceParm.Rows[1].Cells[1].Value);
                     _sMqttDeviceParaRegs.heart_intv= MyUtil.cellValue_ToInt(dataGridView_deviceParm.Rows[2].Cells[1].Value);
@@ -577,7 +576,7 @@ namespace WIFI_M01_Tool
                         textBox_result.Text = "响应等待时间必须在50-60000(ms)之间";
                         return;
                     }
-                    if (_sMqttDeviceParaRegs.poll_delay_time > 2500 || _sMqttDeviceParaRegs.poll_delay_time<C_TOPIC_NUM)
+                    if (_sMqttDeviceParaRegs.poll_delay_time > 2500 || _sMqttDeviceParaRegs.poll_delay_time<10)
                     {
                         textBox_result.Text = "轮询延时时间必须在10-2500(ms)之间";
                         return;
@@ -626,7 +625,7 @@ namespace WIFI_M01_Tool
                         j = 0;
                         // Maps the chosen text to code j+1, in funcList order, so the first entry
                         // is code 1 and the sixth is code 6.
-                        for (; j < 6; j++)
+                        for (; j < C_FUNC_NUM; j++)
                         {
                             if (funcList[j].Equals(functionCode))
                             {
@@ -685,7 +684,7 @@ namespace WIFI_M01_Tool
                     }
                     _sMqttModbusParaRegs[n].function_tag = dataGridView_modbusParm.Rows[n].Cells[2].Value.ToString();
 
-                    if (_sMqttModbusParaRegs[n].function_tag.Length > C_TIMER_THREAD)
+                    if (_sMqttModbusParaRegs[n].function_tag.Length > 100)
                     {   textBox_result.Text = " 第" + (n + 1).ToString() + "功能标识的字符长度不能超过100个字符！";
                         return;
                     }

@@ -482,9 +482,7 @@ namespace WIFI_M01_Tool
             dataGridView_cloudParm.Rows[7].Cells[1].Value = sMqttCloudParaRegs.subscribe_key2;
             dataGridView_cloudParm.Rows[8].Cells[1].Value = sMqttCloudParaRegs.subscribe_key3;
             dataGridView_cloudParm.Rows[9].Cells[1].Value = sMqttCloudParaRegs.subscribe_key4;
-            // C_TOPIC_NUM is 10, which happens to be the row of the fifth subscribe topic.
-            // Changing that constant would move this write.
-            dataGridView_cloudParm.Rows[C_TOPIC_NUM].Cells[1].Value = sMqttCloudParaRegs.subscribe_key5;
+            dataGridView_cloudParm.Rows[10].Cells[1].Value = sMqttCloudParaRegs.subscribe_key5;
             row = dataGridView_cloudParm.Rows[11];
             cbc1 = new DataGridViewComboBoxCell();
             cbc1.Items.AddRange(new object[] { "QOS0" });
