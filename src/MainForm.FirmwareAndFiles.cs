@@ -28,8 +28,7 @@ namespace WIFI_M01_Tool
             if (!updateParaRegs.updatingFlag)
             {
                 updateParaRegs.updatingFlag = true;
-                System.Threading.Thread ct;
-                ct = new System.Threading.Thread(UpdateThread);
+                System.Threading.Thread ct = new System.Threading.Thread(UpdateThread);
                 // A background thread lets the process exit even while it is stuck waiting for an
                 // acknowledgement.
                 ct.IsBackground = true;

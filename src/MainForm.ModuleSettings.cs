@@ -280,8 +280,7 @@ namespace WIFI_M01_Tool
         /// </summary>
         private void UDPServerMsgReceive(int cCode , string cMsgStr)
         {
-            E_CmdType cType = E_CmdType.READ_CLOUD_PARM;
-            cType = (E_CmdType)cCode;
+            E_CmdType cType = (E_CmdType)cCode;
 
             JObject o = null;
 
@@ -338,7 +337,6 @@ namespace WIFI_M01_Tool
                     sUDP_BusyFlag = false;
                     sUDP_WorkStep = 200;
 
-                    waitWtMbParmRetFlag = false;
                     waitWtMbParmRetFlag = false;
                     sUDPWorkThread.WtMbParmEndFlag = 'A';
                     sUDPYes = false;
@@ -505,7 +503,6 @@ namespace WIFI_M01_Tool
                     sUDP_WorkStep = 200;
 
                     waitWtMbParmRetFlag = false;
-                    waitWtMbParmRetFlag = false;
                     sUDPWorkThread.WtMbParmEndFlag = 'A';
                     sUDPYes = false;
                     if(sUDPWorkThread!=null)
@@ -518,7 +515,6 @@ namespace WIFI_M01_Tool
                     sUDP_BusyFlag = false;
                     sUDP_WorkStep = 200;
                     waitWtMbParmRetFlag = false;
-                    waitWtMbParmRetFlag = false;
                     sUDPWorkThread.WtMbParmEndFlag = 'A';
                     sUDPYes = false;
                     if (sUDPWorkThread != null)
@@ -529,7 +525,6 @@ namespace WIFI_M01_Tool
                 case E_CmdType.Err_CMD:
                     sUDPWorkThread.MbParmWaitEndFlag = 'A';
 
-                    waitWtMbParmRetFlag = false;
                     waitWtMbParmRetFlag = false;
                     sUDPWorkThread.WtMbParmEndFlag = 'A';
                     // Any error reply also ends an OTA wait. "OTA_ACK" is only logged.
@@ -565,7 +560,6 @@ namespace WIFI_M01_Tool
                     sUDPWorkThread.MbParmWaitEndFlag = 'A';
 
                     sUDP_WorkStep = 200;
-                    waitWtMbParmRetFlag = false;
                     waitWtMbParmRetFlag = false;
                     sUDPWorkThread.WtMbParmEndFlag = 'A';
                     displayForm('_', null);
@@ -613,11 +607,11 @@ namespace WIFI_M01_Tool
             {
                 // The DHCP flag is sent as the character code: 'D' (68) for DHCP, 'S' (83) for
                 // static.
-                sStaIpParaRegs.dhcpFlag = (int)'D';
+                sStaIpParaRegs.dhcpFlag = 'D';
             }
             else
             {
-                sStaIpParaRegs.dhcpFlag = (int)'S';
+                sStaIpParaRegs.dhcpFlag = 'S';
             }
             var main = new
             {
@@ -662,11 +656,11 @@ namespace WIFI_M01_Tool
             {
                  // The AP flag is sent as the character code: 'A' (65) when checked, 'S' (83)
                  // otherwise.
-                 apFalg = (int)'A';
+                 apFalg = 'A';
             }
             else
             {
-                 apFalg = (int)'S';
+                 apFalg = 'S';
             }
             var main = new
             {
@@ -860,30 +854,30 @@ namespace WIFI_M01_Tool
             // Packs the 8 decimal digits as BCD into sDeviceId[4..7], two digits per byte with the
             // high digit in the upper nibble and the last two digits in index 7. For example
             // 12345678 gives 0x12, 0x34, 0x56, 0x78 at indices 4 to 7.
-            int curValue = Convert.ToInt32(textBox_DeviceID.Text.ToString());
+            int curValue = Convert.ToInt32(textBox_DeviceID.Text);
             byte curByte1 = (byte)(curValue % 10);
             curValue /= 10;
             byte curByte2 = (byte)(curValue % 10);
             curValue /= 10;
-            sDeviceId[(3 << 1) + 1] = (byte)((curByte2 << 4) + curByte1);
+            sDeviceId[7] = (byte)((curByte2 << 4) + curByte1);
 
             curByte1 = (byte)(curValue % 10);
             curValue /= 10;
             curByte2 = (byte)(curValue % 10);
             curValue /= 10;
-            sDeviceId[(3 << 1)] = (byte)((curByte2 << 4) + curByte1);
+            sDeviceId[6] = (byte)((curByte2 << 4) + curByte1);
 
             curByte1 = (byte)(curValue % 10);
             curValue /= 10;
             curByte2 = (byte)(curValue % 10);
             curValue /= 10;
-            sDeviceId[(2 << 1) + 1] = (byte)((curByte2 << 4) + curByte1);
+            sDeviceId[5] = (byte)((curByte2 << 4) + curByte1);
 
             curByte1 = (byte)(curValue % 10);
             curValue /= 10;
             curByte2 = (byte)(curValue % 10);
             curValue /= 10;
-            sDeviceId[(2 << 1)] = (byte)((curByte2 << 4) + curByte1);
+            sDeviceId[4] = (byte)((curByte2 << 4) + curByte1);
 
 
             sTCPYes = false;
@@ -932,8 +926,7 @@ namespace WIFI_M01_Tool
                     MessageBox.Show("设备ID的字符长度不对,应为16个字符！", "ERROR:");
                     return;
                 }
-                char[] deviceId = new char[16];
-                deviceId = textBox_ID.Text.ToCharArray();
+                char[] deviceId = textBox_ID.Text.ToCharArray();
                 for (int i = 0; i < 16; i++)
                 {
                     if ((deviceId[i] < '0' || deviceId[i] > '9') && (deviceId[i] < 'A' || deviceId[i] > 'F'))
@@ -950,8 +943,7 @@ namespace WIFI_M01_Tool
                     MessageBox.Show("设备ID的字符长度不对,应为8个字符！", "ERROR:");
                     return;
                 }
-                char[] deviceId = new char[8];
-                deviceId = textBox_ID.Text.ToCharArray();
+                char[] deviceId = textBox_ID.Text.ToCharArray();
                 for (int i = 0; i < 8; i++)
                 {
                     if (deviceId[i] < '0' || deviceId[i] > '9')

@@ -80,7 +80,6 @@ namespace WIFI_M01_Tool
             // One button does both jobs: if the port is open it closes it, otherwise it opens it.
             if (mMyComLibAPI.myComLipAPI_ChkComState() == true)
             {   
-                openUartBtn.BackColor = Color.Blue;
                 mMyComLibAPI.myComLibAPI_CloseCom();
                 openUartBtn.BackColor = Color.Blue;
                 openUartBtn.Text = "打开串口";
@@ -342,14 +341,14 @@ namespace WIFI_M01_Tool
             {
                 MessageBox.Show("未能成功建立连接！", "ERROR:");
             }else
-            {   if((bool)radioButton_cloudParm.Checked == true)
+            {   if(radioButton_cloudParm.Checked == true)
                 {
                     sUDPWorkThread.sendToMsgToPort8899("READ_CLOUD_SETTING");
                     // The step is set after sending, so the 3 s timeout covers the wait for the
                     // reply.
                     sUDP_WorkStep = 1;
                 }
-                else if ((bool)radioButton_deviceParm.Checked == true)
+                else if (radioButton_deviceParm.Checked == true)
                 {
                     sUDPWorkThread.sendToMsgToPort8899("READ_DEVICE_SETTING");
                     sUDP_WorkStep = 5;
@@ -376,7 +375,7 @@ namespace WIFI_M01_Tool
             {   timeoutFlag = false;
                 sUDPConnectWaitTime = 0;
                 textBox_result.Text = "";
-                if ((bool)radioButton_cloudParm.Checked == true)
+                if (radioButton_cloudParm.Checked == true)
                 {
                     if(dataGridView_cloudParm.Rows[0].Cells[1].Value == null)
                     {
@@ -562,7 +561,7 @@ namespace WIFI_M01_Tool
                     sUDP_WorkStep = 2;
 
                 }
-                else if ((bool)radioButton_deviceParm.Checked == true)
+                else if (radioButton_deviceParm.Checked == true)
                 {
                     // Empty cells become 0. Each of these four values has a lower bound above 0, so
                     // an empty cell is rejected below.
@@ -756,7 +755,7 @@ namespace WIFI_M01_Tool
 
         private void radioButton_CheckedChanged(object sender, EventArgs e)
         {
-            if ((bool)radioButton_cloudParm.Checked == true)
+            if (radioButton_cloudParm.Checked == true)
             {
                 dataGridView_cloudParm.Visible = true;
                 dataGridView_deviceParm.Visible = false;
@@ -765,7 +764,7 @@ namespace WIFI_M01_Tool
                 button_deleteRow.Visible = false;
                 textBox_result.Text = "";
             }
-            else if ((bool)radioButton_deviceParm.Checked == true)
+            else if (radioButton_deviceParm.Checked == true)
             {
                 dataGridView_cloudParm.Visible = false;
                 dataGridView_deviceParm.Visible = true;

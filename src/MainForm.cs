@@ -193,8 +193,8 @@ namespace WIFI_M01_Tool
             // The stop bits and parity are passed as their combo texts, not as numbers.
             mComDeviceEnty.comDataLen = Convert.ToInt32(setUartDataNumCb.Text);
             mComDeviceEnty.comNumber = setUartNumCb.SelectedItem.ToString();
-            mComDeviceEnty.comStopLen = setUartStopNumCb.Text.ToString();
-            mComDeviceEnty.comChkMode = setUartCheckNumCb.Text.ToString();
+            mComDeviceEnty.comStopLen = setUartStopNumCb.Text;
+            mComDeviceEnty.comChkMode = setUartCheckNumCb.Text;
             mComDeviceEnty.comUserName = tUserComName;
         }
 

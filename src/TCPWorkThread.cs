@@ -161,7 +161,7 @@ namespace WIFI_M01_Tool
                 sTCPRegs.wTime = 20;
             }
             if (vTimerx != null) { vTimerx.Enabled = false; vTimerx.Dispose(); }
-            vTimerx = new System.Timers.Timer((double)(sTCPRegs.wTime));
+            vTimerx = new System.Timers.Timer(sTCPRegs.wTime);
             vTimerx.Elapsed += new ElapsedEventHandler(clientA_TimerTask);
             vTimerx.AutoReset = true;
             vTimerx.Enabled = true;

@@ -57,8 +57,8 @@ namespace WIFI_M01_Tool
         private bool sUDPServerEn = false;
         private bool sUDPServerWork = true;
         private bool sUDP_BroadcastEn = false;
-        static int sBroadcastPort = (int)C_BRODCAST_PORT;
-        static int sListenPort = (int)C_LISTEN_PORT;
+        static int sBroadcastPort = C_BRODCAST_PORT;
+        static int sListenPort = C_LISTEN_PORT;
         private string sMyPC_IP = null;
         List<UDPDeviceReg> deviceList = new List<UDPDeviceReg>();
         private int sMaxPassCnt = 0;
