@@ -26,7 +26,7 @@ namespace WIFI_M01_Tool
                             displayForm('T', "TCP:  " + MyUtil.byteArray_HexStr(sCALLABEX_IOT_Pro.msgDataBuffer,sCALLABEX_IOT_Pro.msgDataBuffer.Length) + "\r\n");
                             // Cloud payloads are written to the serial port only while it is open;
                             // otherwise they are shown but not forwarded.
-                            if (mMyComLibAPI != null && mMyComLibAPI.myComLipAPI_ChkComState() == true)
+                            if (mMyComLibAPI != null && mMyComLibAPI.myComLibAPI_ChkComState() == true)
                             {   mMyComLibAPI.myComLibAPI_ComSendByte(sCALLABEX_IOT_Pro.msgDataBuffer, sCALLABEX_IOT_Pro.msgDataBuffer.Length);
                             }
                             break;
@@ -78,7 +78,7 @@ namespace WIFI_M01_Tool
             mMyComLibAPI.setComRxEndTimeThr(Convert.ToInt32(setUartBaudCb.Text));
             mMyComLibAPI.setComParament(mComDeviceEnty);
             // One button does both jobs: if the port is open it closes it, otherwise it opens it.
-            if (mMyComLibAPI.myComLipAPI_ChkComState() == true)
+            if (mMyComLibAPI.myComLibAPI_ChkComState() == true)
             {   
                 mMyComLibAPI.myComLibAPI_CloseCom();
                 openUartBtn.BackColor = Color.Blue;
@@ -88,7 +88,7 @@ namespace WIFI_M01_Tool
                 mMyComLibAPI = null;
             }
             else
-            {   retstate = mMyComLibAPI.myComLipAPI_OpenCom();
+            {   retstate = mMyComLibAPI.myComLibAPI_OpenCom();
                 if (retstate == true)
                 {   openUartBtn.BackColor = Color.Red;
                     openUartBtn.Text = "关闭串口";

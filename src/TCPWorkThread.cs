@@ -3,8 +3,6 @@ using System.Threading;
 using System.Net;
 using System.Net.Sockets;
 using System.Timers;
-using static System.Windows.Forms.VisualStyles.VisualStyleElement;
-using static System.Net.Mime.MediaTypeNames;
 
 namespace WIFI_M01_Tool
 {

@@ -1,9 +1,6 @@
 using System;
 using System.IO.Ports;
 using System.Threading;
-using WIFI_M01_Tool;
-using static System.Net.Mime.MediaTypeNames;
-using static System.Windows.Forms.VisualStyles.VisualStyleElement;
 
 namespace WIFI_M01_Tool
 {
@@ -82,7 +79,7 @@ namespace WIFI_M01_Tool
         }
 
             //打开串口
-            public bool myComLipAPI_OpenCom()
+            public bool myComLibAPI_OpenCom()
         {
             //如果串口已打开，直接返回
             if (mUserCom.IsOpen)
@@ -145,7 +142,7 @@ namespace WIFI_M01_Tool
         }
 
         //检查串口是否是打开
-        public bool myComLipAPI_ChkComState()
+        public bool myComLibAPI_ChkComState()
         {
             return mUserCom.IsOpen;
         }
@@ -211,21 +208,21 @@ namespace WIFI_M01_Tool
                 Thread.Sleep(5);
                 sRxOverCnt++;
                 {
-                    int clacRxWaitTime = mUserComRxRegs.nowRxLen;
-                    if (clacRxWaitTime > 0)
+                    int frameLen = mUserComRxRegs.nowRxLen;
+                    if (frameLen > 0)
                     {
                         if (sRxOverCnt >= mUserComRxRegs.maxWaitTime)
                         {
-                            byte[] aa = new byte[clacRxWaitTime];
+                            byte[] frame = new byte[frameLen];
 
-                            Array.Copy(mUserComRxRegs.nowRxBuffer, 0, aa, 0, (clacRxWaitTime));
+                            Array.Copy(mUserComRxRegs.nowRxBuffer, 0, frame, 0, frameLen);
                             // This thread ends once the frame is handed on, so the next frame's
                             // first read starts a new one, also while the callback still runs.
                             mUserComRxRegs.rxThreadOn = false;
                             mUserComRxRegs.rxStep = 0;
                             mUserComRxRegs.nowRxLen = 0;
-                            ComRxMsg_EventCallback(mComDevice.deviceType, aa);
-                            Console.WriteLine(mComDevice.deviceType + "_RX:" + MyUtil.byteArray_HexStr(aa, clacRxWaitTime));
+                            ComRxMsg_EventCallback(mComDevice.deviceType, frame);
+                            Console.WriteLine(mComDevice.deviceType + "_RX:" + MyUtil.byteArray_HexStr(frame, frameLen));
                             break;
                         }
                     }
