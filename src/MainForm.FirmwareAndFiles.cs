@@ -611,31 +611,31 @@ namespace WIFI_M01_Tool
                     // 在这里处理JSON数据
                     jsonObject = JObject.Parse(jsonText);
                     //Cloud
-                    var cloudArray = (JObject)jsonObject["CLOUD_SETTING"];
-                    sMqttCloudParaRegs.host_url = (string)cloudArray["host_url"];
-                    sMqttCloudParaRegs.host_port = (int)cloudArray["host_port"];
-                    sMqttCloudParaRegs.client_id = (string)cloudArray["client_id"];
-                    sMqttCloudParaRegs.username = (string)cloudArray["username"];
-                    sMqttCloudParaRegs.passwd = (string)cloudArray["passwd"];
-                    sMqttCloudParaRegs.subscribe_qos = (int)cloudArray["subscribe_qos"];
-                    sMqttCloudParaRegs.subscribe_key1 = (string)cloudArray["subscribe_key1"];
-                    sMqttCloudParaRegs.subscribe_key2 = (string)cloudArray["subscribe_key2"];
-                    sMqttCloudParaRegs.subscribe_key3 = (string)cloudArray["subscribe_key3"];
-                    sMqttCloudParaRegs.subscribe_key4 = (string)cloudArray["subscribe_key4"];
-                    sMqttCloudParaRegs.subscribe_key5 = (string)cloudArray["subscribe_key5"];
-                    sMqttCloudParaRegs.publish_qos = (int)cloudArray["publish_qos"];
-                    sMqttCloudParaRegs.publish_key1 = (string)cloudArray["publish_key1"];
-                    sMqttCloudParaRegs.publish_key2 = (string)cloudArray["publish_key2"];
-                    sMqttCloudParaRegs.publish_key3 = (string)cloudArray["publish_key3"];
-                    sMqttCloudParaRegs.publish_key4 = (string)cloudArray["publish_key4"];
-                    sMqttCloudParaRegs.publish_key5 = (string)cloudArray["publish_key5"];
+                    var cloudSetting = (JObject)jsonObject["CLOUD_SETTING"];
+                    sMqttCloudParaRegs.host_url = (string)cloudSetting["host_url"];
+                    sMqttCloudParaRegs.host_port = (int)cloudSetting["host_port"];
+                    sMqttCloudParaRegs.client_id = (string)cloudSetting["client_id"];
+                    sMqttCloudParaRegs.username = (string)cloudSetting["username"];
+                    sMqttCloudParaRegs.passwd = (string)cloudSetting["passwd"];
+                    sMqttCloudParaRegs.subscribe_qos = (int)cloudSetting["subscribe_qos"];
+                    sMqttCloudParaRegs.subscribe_key1 = (string)cloudSetting["subscribe_key1"];
+                    sMqttCloudParaRegs.subscribe_key2 = (string)cloudSetting["subscribe_key2"];
+                    sMqttCloudParaRegs.subscribe_key3 = (string)cloudSetting["subscribe_key3"];
+                    sMqttCloudParaRegs.subscribe_key4 = (string)cloudSetting["subscribe_key4"];
+                    sMqttCloudParaRegs.subscribe_key5 = (string)cloudSetting["subscribe_key5"];
+                    sMqttCloudParaRegs.publish_qos = (int)cloudSetting["publish_qos"];
+                    sMqttCloudParaRegs.publish_key1 = (string)cloudSetting["publish_key1"];
+                    sMqttCloudParaRegs.publish_key2 = (string)cloudSetting["publish_key2"];
+                    sMqttCloudParaRegs.publish_key3 = (string)cloudSetting["publish_key3"];
+                    sMqttCloudParaRegs.publish_key4 = (string)cloudSetting["publish_key4"];
+                    sMqttCloudParaRegs.publish_key5 = (string)cloudSetting["publish_key5"];
                     setMqttCloudUI();
                     //Device
-                    var deviceArray = (JObject)jsonObject["DEVICE_SETTING"];
-                    _sMqttDeviceParaRegs.wait_rsp_time = (int)deviceArray["wait_rsp_time"];
-                    _sMqttDeviceParaRegs.poll_delay_time = (int)deviceArray["poll_delay_time"];
-                    _sMqttDeviceParaRegs.heart_intv = (int)deviceArray["heart_intv"];
-                    _sMqttDeviceParaRegs.upload_intv = (int)deviceArray["upload_intv"];
+                    var deviceSetting = (JObject)jsonObject["DEVICE_SETTING"];
+                    _sMqttDeviceParaRegs.wait_rsp_time = (int)deviceSetting["wait_rsp_time"];
+                    _sMqttDeviceParaRegs.poll_delay_time = (int)deviceSetting["poll_delay_time"];
+                    _sMqttDeviceParaRegs.heart_intv = (int)deviceSetting["heart_intv"];
+                    _sMqttDeviceParaRegs.upload_intv = (int)deviceSetting["upload_intv"];
                     setMqttDeviceUI();
                     //Modbus
                     var modbusArray = (JArray)jsonObject["MODBUS_SETTING"];
@@ -649,12 +649,12 @@ namespace WIFI_M01_Tool
                     // then clears the grid.
                     for (int i = 0; i < modbusArray.Count; i++)
                     {
-                        var person = (JObject)modbusArray[i];
-                        _sMqttModbusParaRegs[mbParmCurRowNum].function_tag = (string)person["function_tag"];
-                        _sMqttModbusParaRegs[mbParmCurRowNum].slave_addr = (int)person["slave_addr"];
-                        _sMqttModbusParaRegs[mbParmCurRowNum].function_code = (int)person["function_code"];
-                        _sMqttModbusParaRegs[mbParmCurRowNum].register_addr = (int)person["register_addr"];
-                        _sMqttModbusParaRegs[mbParmCurRowNum].topic = (string)person["topic"];
+                        var modbusRow = (JObject)modbusArray[i];
+                        _sMqttModbusParaRegs[mbParmCurRowNum].function_tag = (string)modbusRow["function_tag"];
+                        _sMqttModbusParaRegs[mbParmCurRowNum].slave_addr = (int)modbusRow["slave_addr"];
+                        _sMqttModbusParaRegs[mbParmCurRowNum].function_code = (int)modbusRow["function_code"];
+                        _sMqttModbusParaRegs[mbParmCurRowNum].register_addr = (int)modbusRow["register_addr"];
+                        _sMqttModbusParaRegs[mbParmCurRowNum].topic = (string)modbusRow["topic"];
 
                         setMqttModbusUI(true);
                     }
