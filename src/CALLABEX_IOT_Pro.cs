@@ -168,8 +168,8 @@ namespace WIFI_M01_Tool
         {
             UInt16 cmd = 0;
             UInt16 mLen;
-            byte[] mm;
-            int iLength=0;
+            byte[] data;
+            int dataPos=0;
             if (msg.Length <= CON_PACKAGE_CMD_L)
             {
                 return 0;
@@ -188,19 +188,19 @@ namespace WIFI_M01_Tool
             cmd <<= 8;
             cmd = (UInt16)(cmd + msg[CON_PACKAGE_CMD_L]);
             // Data is read from offset 11, and its size is the length field minus 11.
-            iLength = 11;
+            dataPos = 11;
 
             if (mLen > 11)
             {
                 mLen = (UInt16)(mLen - 11);
-                if (mLen > msg.Length - iLength)
+                if (mLen > msg.Length - dataPos)
                 {
                     return 0;
                 }
-                mm = new byte[mLen];
+                data = new byte[mLen];
                 for (int x = 0; x < mLen; x++)
                 {
-                    mm[x] = msg[iLength++];
+                    data[x] = msg[dataPos++];
                 }
             }
             else
@@ -215,12 +215,12 @@ namespace WIFI_M01_Tool
                 case CON_DOWNCMD_TC://透傳數據
                     // Only pass-through data is kept in msgDataBuffer. Heartbeat and
                     // acknowledgement replies return their command with the buffer left null.
-                    if (mm.Length != 0)
+                    if (data.Length != 0)
                     {
-                        msgDataBuffer = new byte[mm.Length];
+                        msgDataBuffer = new byte[data.Length];
                         for (int x = 0; x < msgDataBuffer.Length; x++)
                         {
-                            msgDataBuffer[x] = mm[x];
+                            msgDataBuffer[x] = data[x];
                         }
                     }
                     break;

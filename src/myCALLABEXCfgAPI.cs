@@ -47,13 +47,13 @@ namespace WIFI_M01_Tool
 
         public static bool checkStr_IsUser(string src)
         {
-            int kk = src.Length;
-            for (int i = 0; i < kk; i++)
+            int srcLen = src.Length;
+            for (int i = 0; i < srcLen; i++)
             {
-                Int32 x1 = Convert.ToInt32(src[i]);
+                Int32 charCode = Convert.ToInt32(src[i]);
                 // Only character codes 10 to 127 pass, so tab and non-ASCII text fail. An empty
                 // string passes.
-                if (x1 < 10 || x1 > 127)
+                if (charCode < 10 || charCode > 127)
                 {
                     return false;
                 }
