@@ -187,7 +187,9 @@ namespace WIFI_M01_Tool.Tests
             });
             // The closed link reports back through the form; let that land before the form goes.
             Thread.Sleep(300);
-            UiHost.Run(() => Form.Close());
+            // Mono's GDI+ can corrupt its heap when the finalizer thread frees fonts while another
+            // thread draws, so each test's garbage is finalized here, with the UI thread held.
+            UiHost.Run(() => { Form.Close(); GC.Collect(); GC.WaitForPendingFinalizers(); });
         }
     }
 }
