@@ -74,8 +74,7 @@ namespace WIFI_M01_Tool
         public void startTCPClient()
         {
             // The timer is created before connecting. initClientAtask_Timer returns early once
-            // Enable is true, and otherwise replaces any earlier timer, so repeated calls add no
-            // timers.
+            // Enable is true, so repeated calls add no timers; stopTCPClient releases it.
             initClientAtask_Timer();
             if ((sTCPRegs.rIP != null) && (sTCPRegs.rIP.Length >0))
             {
@@ -158,7 +157,6 @@ namespace WIFI_M01_Tool
             {
                 sTCPRegs.wTime = 20;
             }
-            if (vTimerx != null) { vTimerx.Enabled = false; vTimerx.Dispose(); }
             vTimerx = new System.Timers.Timer(sTCPRegs.wTime);
             vTimerx.Elapsed += new ElapsedEventHandler(clientA_TimerTask);
             vTimerx.AutoReset = true;
